@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HeroAnimationKeyFunctionControl : MonoBehaviour
+{
+    public void ThrowBallByAnimation()
+    {
+        GameInstance.Instance.BallsController.FireBallsAfterHeroThrowAnimation();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using System.Collections.Generic;
+using LinqTools;
+
+public class SpriteResourceControl : MonoBehaviour
+{
+    public List<Sprite> Sprites;
+
+    public UnityEngine.Sprite GetSprite(string name)
+    {
+        return Sprites.FirstOrDefault(x => x.name == name);
+    }
+}
