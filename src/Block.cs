@@ -152,7 +152,7 @@ public class Block : MonoBehaviour
 		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= new Action(this.ShowHPGauge);
 	}
 
-	public void DestroyBlock(bool giveReward, bool checkAllClear)
+	public void DestroyBlock(bool giveReward, bool checkAllClear = false)
 	{
 		// Guards against a second destroy, such as two hits in the same frame or a forced destroy
 		// after death.

@@ -26,7 +26,7 @@ public class LocalStorage
             using (FileStream stream = File.OpenRead(TempXlmFilePath))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveDataType));
-                res = serializer.Deserialize(stream);
+                res = serializer.Deserialize(new StreamReader(stream));
             }
         }        
 

@@ -27,6 +27,25 @@ public class ResourceInstancePool<T> where T : Component
         item.transform.localPosition = initialPosition;
     }
 
+    public T GetItem()
+    {
+        T item = null;
+        if (availableItems.Count > 0)
+        {
+            item = availableItems[0];
+            usingItems.Add(item);
+            availableItems.Remove(item);
+        }
+        else
+        {
+            item = GameObject.Instantiate(baseItem) as T;
+            usingItems.Add(item);
+        }
+        SetParent(item);
+        SetInitPos(item);
+        return item;
+    }
+
     public void Release(T item)
     {
         availableItems.Add(item);

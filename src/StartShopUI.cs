@@ -126,6 +126,7 @@ public class StartShopUI : MonoBehaviour
     public void OnClickedStartButton()
     {
         // Buffs are added before saving and loading the stage, so the new run starts with them.
+        GameInstance.Instance.BuffControl.Init();
         AddBuffs();
         GameInstance.Instance.SaveData.SaveStartShopItems(selectedItems.Select(x => x.Type).ToList());
         GameInstance.Instance.HeroControl.SelectedHero.AddHeroBuff();

@@ -1,0 +1,9 @@
+/// <summary>
+/// The panel Shop.OpenShop shows.
+/// </summary>
+public enum ShopType
+{
+    Coin,
+    Hero,
+    Ad
+}

@@ -1,0 +1,107 @@
+// Stand-in for Unity's UI (UnityEngine.UI Image, Text, Button), its pointer events
+// (UnityEngine.EventSystems) and UnityEvent (UnityEngine.Events). Nothing is drawn: the host reads
+// the values and presses buttons through Host.Click, Host.Press and Host.Lift.
+using System.Collections.Generic;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            listeners.Remove(call);
+        }
+
+        public void Invoke()
+        {
+            foreach (var call in listeners.ToArray())
+            {
+                call();
+            }
+        }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        internal PointerEventData()
+        {
+        }
+    }
+
+    public class UIBehaviour : MonoBehaviour
+    {
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Image : UIBehaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+
+        /// <summary>
+        /// No art to measure: the size stays as it is.
+        /// </summary>
+        public void SetNativeSize()
+        {
+        }
+    }
+
+    public class Text : UIBehaviour
+    {
+        public string text = string.Empty;
+    }
+
+    public class Selectable : UIBehaviour
+    {
+        public bool interactable = true;
+
+        public bool IsInteractable()
+        {
+            return interactable && enabled;
+        }
+    }
+
+    /// <summary>
+    /// A click runs onClick while the button is active and interactable.
+    /// </summary>
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent : UnityEvent
+        {
+        }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (isActiveAndEnabled && IsInteractable())
+            {
+                onClick.Invoke();
+            }
+        }
+
+        public virtual void OnPointerDown(PointerEventData eventData)
+        {
+        }
+
+        public virtual void OnPointerUp(PointerEventData eventData)
+        {
+        }
+    }
+}
