@@ -194,12 +194,29 @@ public static class Program
             .Select(n => n.name + "=" + n.Text.text);
         var digits = Live<UITextDigit>().Select(d => d.TextMesh.text).Where(d => d.Length > 0).Distinct().Select(d => "ShurikenCount=" + d);
         Console.WriteLine("numbers: " + string.Join(" ", numbers.Concat(digits)));
+        var sound = Live<SoundAndVibrationButton>().Select(b => b.ButtonImage.sprite.name).FirstOrDefault();
+        if (sound != null)
+        {
+            Console.WriteLine("sound button: " + sound);
+        }
+        var dots = Live<GuideBallsControl>().Sum(g => g.GuideBalls.Count(d => d.gameObject.activeSelf));
+        if (dots > 0)
+        {
+            Console.WriteLine("aim guide: " + dots + " dots");
+        }
         if (MobileNativeRateUs.IsOpen)
         {
             Console.WriteLine("rate dialog: open");
         }
         Console.WriteLine("banner: " + (GoogleMobileAds.Api.BannerView.All.Any(b => b.IsShowing) ? "shown" : "none"));
-        if (!GameInstance.Instance.UIControl.TitleUI.UIPanel.activeSelf)
+        if (GameInstance.Instance.UIControl.TitleUI.UIPanel.activeSelf)
+        {
+            var carousel = Live<HeroSelectionItem>().OrderBy(i => i.transform.position.y).ThenBy(i => i.transform.position.x)
+                .Select(i => i.Type + (i.ClickBox.Collider.enabled ? "(locked)" : "") + i.transform.position);
+            Console.WriteLine("carousel (bottom first): " + string.Join(" ", carousel));
+            Console.WriteLine("selected hero: " + GameInstance.Instance.SaveData.Data.LastPlayedHero);
+        }
+        else
         {
             ShowField();
         }

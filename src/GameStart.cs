@@ -411,12 +411,12 @@ public static class GameStart
         game.Inventory = BuildInventory(playing.UIPanel);
         uiControl.PlayingUI = playing;
 
-        var countObject = UI("BallCount", canvas);
+        var countObject = UI("BallCount", playing.UIPanel);
         game.BallCountController = countObject.AddComponent<BallCountUINumber>();
         game.BallCountController.CountUI = Number("BallCount", countObject);
         game.BallCountController.GaugeTransform = (RectTransform)countObject.transform;
 
-        var firedObject = UI("FiredBallSpeedAndWithdraw", canvas);
+        var firedObject = UI("FiredBallSpeedAndWithdraw", playing.UIPanel);
         game.FiredBallSpeedAndWithdrawControl = firedObject.AddComponent<FiredBallSpeedAndWitdrawControl>();
         var speedUp = UI("SpeedUp", firedObject);
         var speedUpButton = speedUp.AddComponent<SpeedUpButton>();

@@ -15,7 +15,15 @@ namespace UnityEngine
         public AndroidJavaObject(string className, params object[] args)
         {
             this.className = className;
-            Record("new", args);
+            if (!(this is AndroidJavaClass))
+            {
+                Record("new", args);
+            }
+        }
+
+        private AndroidJavaObject(string className, bool result)
+        {
+            this.className = className;
         }
 
         internal static void Reset()
@@ -59,7 +67,7 @@ namespace UnityEngine
         {
             if (typeof(T) == typeof(AndroidJavaObject))
             {
-                return (T)(object)new AndroidJavaObject(className + "." + member);
+                return (T)(object)new AndroidJavaObject(className + "." + member, true);
             }
             return default(T);
         }
