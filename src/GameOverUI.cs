@@ -13,9 +13,8 @@ public static class ContinueCostProcedure
         int cost = GameInstance.Instance.ControlConstants.ContinueGameCost;
 
         int count = GameInstance.Instance.SaveData.Data.ContinueCount;
-        // The doubling happens before the cap, so a large ContinueCount can overflow int before
-        // the comparison.
-        for (int i = 0; i < count; i++)
+        // Doubling stops once the cap is reached, so a large ContinueCount cannot overflow int.
+        for (int i = 0; i < count && cost < GameInstance.Instance.ControlConstants.ContinueGameCostMax; i++)
         {
             cost *= 2;
         }
