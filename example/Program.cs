@@ -15,7 +15,8 @@ public static class Program
     {
         "TitlePanel", "PlayingPanel", "PausePanel", "GameOverPanel", "StartShopContents", "ShopContents", "CoinPanel",
         "HeroPanel", "AdPanel", "RestoreContents", "ExitContents", "ItemGetTutorial", "Check", "BossClear", "AllClear",
-        "ReviveEffect", "NotEnoughGold"
+        "ReviveEffect", "NotEnoughGold", "BuffIconReviceOnce", "BuffIconGoldX2", "BuffIconTreasureChest10",
+        "BuffIconTreasureChest20", "BuffIconShutMimicMouth"
     };
 
     public static int Main(string[] args)
