@@ -35,6 +35,7 @@ public class CoinControl : MonoBehaviour
         // earnings stay unsaved until the stage saves them.
         GameInstance.Instance.SaveData.SaveCoin(Coin - tempCoin + value);
         AddCoinTemporarily(value);
+        tempCoin -= value;
     }
 
     public void AddCoinTemporarily(int value)
