@@ -165,7 +165,7 @@ public static class Program
             int row = int.Parse(words[3]), col = int.Parse(words[4]);
             last = 5;
             Component found = words[2] == "item"
-                ? (Component)Live<BallItem>().FirstOrDefault(i => i.RowIndex == row && i.ColumnIndex == col && i.Collider.enabled)
+                ? (Component)Live<BallItem>().FirstOrDefault(i => i.transform.parent == GameInstance.Instance.BlockGroup && i.RowIndex == row && i.ColumnIndex == col && i.Collider.enabled)
                 : LiveBlocks().FirstOrDefault(b => b.RowIndex == row && b.ColumnIndex == col);
             if (found == null)
             {
@@ -177,7 +177,7 @@ public static class Program
             pos.z = ball.transform.position.z;
             if (words.Length > last) pos.x = Number(words[last]);
         }
-        ball.transform.position = pos;
+        if (ball.IsFired) ball.transform.position = pos;
         if (!Host.Contact(ball.Collider, target))
         {
             Console.WriteLine("no contact: ball " + words[1] + " is not flying or the target is off");
