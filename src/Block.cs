@@ -128,11 +128,6 @@ public class Block : MonoBehaviour
 			this.MeshObject.SetActive(true);
 			this.animationControl.PlayIdleAnimation();
 		}
-		else
-		{
-			this.Collider.enabled = false;
-			this.MeshObject.SetActive(false);
-		}
 		// Both handlers remove themselves after the next drop ends, so they run once per Init.
 		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone += new Action(this.OnBlockGroupDropDone);
 		this.isActive = true;

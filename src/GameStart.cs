@@ -294,7 +294,7 @@ public static class GameStart
 
     /// <summary>
     /// A block template named Block&lt;Type&gt;: the model, the collider on a child, the clips; a
-    /// chest's collider is a trigger that opens it.
+    /// chest's collider is a trigger that opens it, and the chest starts hidden.
     /// </summary>
     private static Block MakeBlock(BlockType type, GameObject parent)
     {
@@ -309,6 +309,9 @@ public static class GameStart
         {
             collider.isTrigger = true;
             colliderObject.AddComponent<TreasureChestColliderControl>().TreasureBox = block;
+            // A chest stays hidden and without collision until its row has dropped.
+            collider.enabled = false;
+            block.MeshObject.SetActive(false);
         }
         block.Animation = Anim(blockObject, null, "idle*", "damage", "appear", "disappear", "eat");
         return block;

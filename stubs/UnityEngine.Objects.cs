@@ -174,7 +174,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Depth first, this object first; only active objects are searched, as in Unity.
+        /// Depth first; as in Unity this object is always searched, its children only while active
+        /// unless includeInactive.
         /// </summary>
         public T GetComponentInChildren<T>()
         {
@@ -183,8 +184,11 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            var list = new List<T>();
-            Collect(this, includeInactive, list);
+            var list = new List<T>(components.OfType<T>());
+            foreach (var child in transformComponent.children)
+            {
+                Collect(child.gameObject, includeInactive, list);
+            }
             return list.ToArray();
         }
 
