@@ -213,7 +213,7 @@ public static class Program
         if (GameInstance.Instance.UIControl.TitleUI.UIPanel.activeSelf)
         {
             var carousel = Live<HeroSelectionItem>().OrderBy(i => i.transform.position.y).ThenBy(i => i.transform.position.x)
-                .Select(i => i.Type + (i.ClickBox.Collider.enabled ? "(locked)" : "") + i.transform.position);
+                .Select(i => i.Type + (i.Renderer.sharedMaterial == i.BlackMat ? "(locked)" : "") + i.transform.position);
             Console.WriteLine("carousel (bottom first): " + string.Join(" ", carousel));
             Console.WriteLine("selected hero: " + GameInstance.Instance.SaveData.Data.LastPlayedHero);
         }

@@ -19,9 +19,7 @@ namespace Holoville.HOTween
     public enum EaseType
     {
         Linear,
-        EaseInQuad,
-        EaseOutQuad,
-        EaseInOutQuad,
+        EaseOutQuad
     }
 
     public class TweenParms
@@ -140,9 +138,7 @@ namespace Holoville.HOTween
         {
             switch (ease)
             {
-                case EaseType.EaseInQuad: return t * t;
                 case EaseType.EaseOutQuad: return t * (2f - t);
-                case EaseType.EaseInOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 default: return t;
             }
         }

@@ -91,7 +91,7 @@ namespace UnityEngine
         {
             var position = new Vector2(screenPoint.x, screenPoint.y);
             bool began = !Input.touch.HasValue;
-            Input.touch = new Touch { fingerId = 0, position = position, phase = began ? TouchPhase.Began : TouchPhase.Moved };
+            Input.touch = new Touch { position = position, phase = began ? TouchPhase.Began : TouchPhase.Moved };
             Input.mousePosition = new Vector3(position.x, position.y, 0f);
             Input.mouseDown |= began;
             Input.mouseHeld = true;

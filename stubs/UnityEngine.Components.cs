@@ -37,12 +37,6 @@ namespace UnityEngine
             }
         }
 
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
         public bool HasProperty(string propertyName)
         {
             return properties.ContainsKey(propertyName);
@@ -67,12 +61,6 @@ namespace UnityEngine
         public void SetTextureOffset(string propertyName, Vector2 offset)
         {
             properties[propertyName + "_Offset"] = offset;
-        }
-
-        public Vector2 GetTextureOffset(string propertyName)
-        {
-            object value;
-            return properties.TryGetValue(propertyName + "_Offset", out value) ? (Vector2)value : Vector2.zero;
         }
     }
 
@@ -144,7 +132,6 @@ namespace UnityEngine
 
     public enum WrapMode
     {
-        Default = 0,
         Once = 1,
         Loop = 2
     }
@@ -230,11 +217,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void Stop()
-        {
-            playing = null;
-        }
-
         public bool isPlaying { get { return playing != null; } }
 
         public bool IsPlaying(string name)
@@ -309,11 +291,6 @@ namespace UnityEngine
         public void Play()
         {
             remaining = PlaceholderDuration;
-        }
-
-        public void Stop()
-        {
-            remaining = 0f;
         }
 
         internal void Advance(float deltaTime)

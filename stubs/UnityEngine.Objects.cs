@@ -39,11 +39,6 @@ namespace UnityEngine
             return (T)Scene.Instantiate(original);
         }
 
-        public static void Destroy(Object obj)
-        {
-            Scene.Destroy(obj);
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().Name + ")";
@@ -56,11 +51,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         internal bool inScene;
-        internal bool destroyed;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, true)
         {
@@ -96,7 +86,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!activeSelfValue || destroyed)
+                if (!activeSelfValue)
                 {
                     return false;
                 }
@@ -163,11 +153,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
         public T[] GetComponents<T>()
         {
             return components.OfType<T>().ToArray();
@@ -219,19 +204,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        /// <summary>
-        /// Calls the named method on every script of this object.
-        /// </summary>
-        public void SendMessage(string methodName)
-        {
-            Scene.SendMessage(this, methodName, null, true);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            Scene.SendMessage(this, methodName, value, true);
-        }
     }
 
     public class Component : Object
@@ -259,11 +231,6 @@ namespace UnityEngine
             return owner.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return owner.GetComponent(type);
-        }
-
         public T GetComponentInChildren<T>()
         {
             return owner.GetComponentInChildren<T>();
@@ -272,11 +239,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             return owner.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            owner.SendMessage(methodName);
         }
     }
 
@@ -326,14 +288,9 @@ namespace UnityEngine
         {
             Scene.StopCoroutine(routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            Scene.StopCoroutines(this);
-        }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -429,23 +386,6 @@ namespace UnityEngine
             Scene.OnActiveChanged(gameObject, wasActive);
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public Transform Find(string childName)
-        {
-            return children.FirstOrDefault(c => c.name == childName);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
-        }
-
         /// <summary>
         /// Hands this transform's place, values and children to a replacement (a RectTransform).
         /// </summary>
@@ -489,16 +429,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.Error.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.Error.WriteLine("warning: " + message);
-        }
-
-        public static void LogError(object message)
-        {
-            Host.ReportError(message == null ? "null" : message.ToString());
         }
     }
 }

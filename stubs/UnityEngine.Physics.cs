@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1f, 1f);
     }
 
     public class CircleCollider2D : Collider2D
@@ -56,21 +56,8 @@ namespace UnityEngine
 
         public static void IgnoreCollision(Collider2D collider1, Collider2D collider2)
         {
-            IgnoreCollision(collider1, collider2, true);
-        }
-
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore)
-        {
-            if (ignore)
-            {
-                ignored.Add((collider1, collider2));
-                ignored.Add((collider2, collider1));
-            }
-            else
-            {
-                ignored.Remove((collider1, collider2));
-                ignored.Remove((collider2, collider1));
-            }
+            ignored.Add((collider1, collider2));
+            ignored.Add((collider2, collider1));
         }
 
         public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
@@ -103,7 +90,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -120,7 +106,7 @@ namespace UnityEngine
                 if (collider.enabled && collider.gameObject.activeInHierarchy
                     && collider.bounds.IntersectRay(ray, out distance) && distance <= maxDistance)
                 {
-                    hits.Add(new RaycastHit { collider = collider, distance = distance });
+                    hits.Add(new RaycastHit { collider = collider });
                 }
             }
             return hits.ToArray();

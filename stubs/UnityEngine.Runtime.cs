@@ -46,7 +46,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -55,13 +54,11 @@ namespace UnityEngine
         Began,
         Moved,
         Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
@@ -115,7 +112,7 @@ namespace UnityEngine
             if (touch.HasValue)
             {
                 var t = touch.Value;
-                if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
+                if (t.phase == TouchPhase.Ended)
                 {
                     touch = null;
                 }
@@ -176,7 +173,6 @@ namespace UnityEngine
 
     public class AsyncOperation : YieldInstruction
     {
-        public bool isDone { get { return true; } }
     }
 
     /// <summary>
@@ -195,11 +191,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         public static Object Load(string path, Type type)
@@ -249,7 +240,6 @@ namespace UnityEngine
     /// </summary>
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         public static Camera main

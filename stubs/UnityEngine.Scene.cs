@@ -138,7 +138,7 @@ namespace UnityEngine
         internal static void Awaken(Component component)
         {
             var mb = component as MonoBehaviour;
-            if (mb != null && !mb.owner.destroyed && awoken.Add(mb))
+            if (mb != null && awoken.Add(mb))
             {
                 Invoke(mb, "Awake", null);
             }
@@ -322,30 +322,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Destroy(Object obj)
-        {
-            var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go == null || go.destroyed)
-            {
-                return;
-            }
-            bool wasActive = go.activeInHierarchy;
-            foreach (var sub in Subtree(go).ToList())
-            {
-                sub.destroyed = true;
-                foreach (var component in sub.components)
-                {
-                    components.Remove(component);
-                }
-            }
-            OnActiveChanged(go, wasActive);
-            if (go.transformComponent.parentTransform != null)
-            {
-                go.transformComponent.parentTransform.children.Remove(go.transformComponent);
-            }
-            roots.Remove(go);
-        }
-
         /// <summary>
         /// Clones the object's whole tree as a new root at the original's world place; an active
         /// clone is woken. Cloning a component returns the matching component of the clone.
@@ -412,7 +388,7 @@ namespace UnityEngine
             {
                 foreach (var field in type.GetFields(Members))
                 {
-                    if (field.IsLiteral || field.IsNotSerialized || typeof(Delegate).IsAssignableFrom(field.FieldType))
+                    if (field.IsLiteral || field.IsDefined(typeof(NonSerializedAttribute), false) || typeof(Delegate).IsAssignableFrom(field.FieldType))
                     {
                         continue;
                     }
@@ -440,7 +416,7 @@ namespace UnityEngine
                 return IsSerializable(type.GetGenericArguments()[0]);
             }
             return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)
-                || (type.IsValueType && type.IsSerializable);
+                || (type.IsValueType && type.IsDefined(typeof(SerializableAttribute), false));
         }
 
         private static object Remap(object value, Dictionary<Object, Object> map)

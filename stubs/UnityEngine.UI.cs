@@ -18,11 +18,6 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (var call in listeners.ToArray())
@@ -70,11 +65,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-
-        public bool IsInteractable()
-        {
-            return interactable && enabled;
-        }
     }
 
     /// <summary>
@@ -90,7 +80,7 @@ namespace UnityEngine.UI
 
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled && IsInteractable())
+            if (isActiveAndEnabled && interactable)
             {
                 onClick.Invoke();
             }
