@@ -18,12 +18,11 @@ public class SideWall : MonoBehaviour
 
     public void Init()
     {
-        hitCounts.Clear();
-        detecting = true;
+        Clear();
     }
 
     /// <summary>
-    /// Called when the next stage loads.
+    /// Called when the next stage loads: counts forgotten, detection on.
     /// </summary>
     public void Clear()
     {
@@ -36,8 +35,7 @@ public class SideWall : MonoBehaviour
     /// </summary>
     public void Enable()
     {
-        hitCounts.Clear();
-        detecting = true;
+        Clear();
     }
 
     public void BallHitABlock(int ballIndex)
