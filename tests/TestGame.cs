@@ -19,7 +19,7 @@ public sealed class TestGame : IDisposable
 
     public TestGame(int seed = 1)
     {
-        SaveFolder = Path.Combine(Path.GetTempPath(), "bbh-test-" + Guid.NewGuid().ToString("N"));
+        SaveFolder = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(SaveFolder);
         Restart(seed);
     }
