@@ -5,7 +5,6 @@ using System;
 public enum MNDialogResult
 {
     RATED,
-    REMIND,
     DECLINED,
 }
 
@@ -15,7 +14,6 @@ public class MobileNativeRateUs
 
     private readonly string title;
     private readonly string message;
-    private string androidAppUrl;
 
     public event Action<MNDialogResult> OnComplete;
 
@@ -30,12 +28,11 @@ public class MobileNativeRateUs
 
     public void SetAndroidAppUrl(string url)
     {
-        androidAppUrl = url;
     }
 
     public void Start()
     {
-        Console.WriteLine("[Rate dialog] " + title + " - " + message + " (rate / remind later / decline)");
+        Console.WriteLine("[Rate dialog] " + title + " - " + message + " (rate / decline)");
         open = this;
     }
 

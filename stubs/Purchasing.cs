@@ -15,8 +15,7 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
@@ -27,7 +26,6 @@ namespace UnityEngine.Purchasing
 
     public enum InitializationFailureReason
     {
-        NoProductsAvailable
     }
 
     public interface IStoreListener

@@ -108,17 +108,8 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public float x;
-        public float y;
-        public float width;
-        public float height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 
@@ -256,23 +247,17 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Nothing is drawn, so playing and stopping change nothing the game reads.
+    /// </summary>
     public class Animator : Behaviour
     {
-        public string stateName { get; private set; }
-
-        public void Play(string name)
-        {
-            stateName = name;
-        }
-
         public void Play(int stateNameHash)
         {
-            stateName = stateNameHash.ToString();
         }
 
         public void Stop()
         {
-            stateName = null;
         }
     }
 

@@ -29,19 +29,9 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return Scene.Instantiate(original);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Scene.Instantiate(original);
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
         }
     }
 
@@ -77,8 +67,6 @@ namespace UnityEngine
         public string tag { get; set; } = "Untagged";
 
         public Transform transform { get { return transformComponent; } }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return activeSelfValue; } }
 
@@ -217,23 +205,16 @@ namespace UnityEngine
         public override string name
         {
             get { return owner.name; }
-            set { owner.name = value; }
         }
 
         public string tag
         {
             get { return owner.tag; }
-            set { owner.tag = value; }
         }
 
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return owner.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)

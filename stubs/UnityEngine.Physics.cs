@@ -39,10 +39,6 @@ namespace UnityEngine
         /// The other object's collider.
         /// </summary>
         public Collider2D collider { get; private set; }
-
-        public GameObject gameObject { get { return collider.gameObject; } }
-
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics2D

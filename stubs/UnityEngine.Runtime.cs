@@ -40,8 +40,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; internal set; } = 720;
-        public static int height { get; internal set; } = 1280;
+        public static int width { get; } = 720;
+        public static int height { get; } = 1280;
     }
 
     public enum KeyCode

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UI (UnityEngine.UI Image, Text, Button), its pointer events
 // (UnityEngine.EventSystems) and UnityEvent (UnityEngine.Events). Nothing is drawn: the host reads
-// the values and presses buttons through Host.Click, Host.Press and Host.Lift.
+// the values and presses buttons through Host.Click, Host.ButtonDown and Host.ButtonUp.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -47,7 +47,6 @@ namespace UnityEngine.UI
     public class Image : UIBehaviour
     {
         public Sprite sprite;
-        public Color color = Color.white;
 
         /// <summary>
         /// No art to measure: the size stays as it is.
