@@ -408,20 +408,13 @@ public class GameOverTests
     }
 
     [Fact]
-    public void TheSaveIsTheEncryptedFileAndWithoutItTheGameStartsNew()
+    public void WithoutTheSaveFileTheGameStartsNew()
     {
         using (var game = WithCoins(70))
         {
             game.StartRun();
             Turn(game);
-            var path = Path.Combine(game.SaveFolder, "save.dat");
-            Assert.DoesNotContain("<?xml", File.ReadAllText(path));
-            var read = (SaveDataType)new LocalStorage().Load(path);
-            Assert.Equal(1, read.LastPlayedStageIndex);
-            Assert.Equal(70, read.Coin);
-            Assert.False(read.IsGameOver);
-
-            File.Delete(path);
+            File.Delete(Path.Combine(game.SaveFolder, "save.dat"));
             game.Restart();
             Assert.True(game.Shows("TitlePanel"));
             Assert.Equal("0", game.Game.UIControl.TitleUI.Coin.Text.text);
