@@ -163,8 +163,10 @@ public class Block : MonoBehaviour
 		this.isActive = false;
 		this.hpControl.SetShowFlag(false);
 		this.hpControl.Hide();
-		// Removes the pending gauge show in case the block dies before the drop ends.
+		// Removes the pending gauge show and chest appearance in case the block dies before the drop
+		// ends.
 		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= new Action(this.ShowHPGauge);
+		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= new Action(this.OnBlockGroupDropDone);
 		Vector3 pos = base.transform.position;
 		if (this.Type == BlockType.Treasurechest)
 		{

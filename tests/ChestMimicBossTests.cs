@@ -87,6 +87,23 @@ public class ChestMimicBossTests
             game.Restart();
             Assert.Equal(1, game.Game.SaveData.Data.TreasureChestOpenCount);
         }
+        using (var game = new TestGame(3))
+        {
+            // Leaving for the title while the chest's row drops: the chest goes and stays hidden.
+            game.StartRun();
+            game.Fire(0f, 0f);
+            game.Hit(game.Balls[0], game.Wall("BottomWall"));
+            while (game.Stage == 1)
+            {
+                game.Frame();
+            }
+            var chest = Chest(game, 1);
+            game.Click("Pause");
+            game.Click("Main");
+            game.Wait(1f);
+            Assert.False(chest.MeshObject.activeSelf);
+            Assert.False(chest.Collider.enabled);
+        }
     }
 
     [Fact]
