@@ -59,6 +59,7 @@ public class BlockDropTweenControl
 			this.dropTween.Kill();
 			this.dropTween = null;
 		}
+		this.dropState = BlockDropTweenState.None;
 		this.basePosition = target.transform.localPosition;
 		this.InitPosition();
 	}
@@ -87,12 +88,13 @@ public class BlockDropTweenControl
 	/// </summary>
 	public void BeginDrop()
 	{
+		BlockDropTweenState stateBeforeKill = this.dropState;
 		this.KillDropListTween();
 		this.targetPosition = this.curPosition;
 		this.targetPosition.y -= 1f;
 		// The wait phase runs only from rest; a call made mid-animation skips it and falls
 		// straight away.
-		if (this.dropState == BlockDropTweenState.None)
+		if (stateBeforeKill == BlockDropTweenState.None)
 		{
 			this.StartToWait();
 		}

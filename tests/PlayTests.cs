@@ -128,6 +128,14 @@ public class PlayTests
             Assert.Equal("10", game.Game.UIControl.PlayingUI.Coin.Text.text);
             Assert.Equal(2, game.Balls.Count);
             Assert.Equal(-1f, Base(game).x);
+
+            // A drop begun while one runs snaps that one to its row and falls at once, without a wait.
+            float y = game.Game.BlockGroup.localPosition.y;
+            game.Game.BlockGroupTweenControl.BeginDrop();
+            game.Frame();
+            game.Game.BlockGroupTweenControl.BeginDrop();
+            game.Frame();
+            Assert.True(game.Game.BlockGroup.localPosition.y < y - 1.25f);
         }
     }
 
