@@ -48,11 +48,12 @@ public class UIPressButton : Button
     }
 
     /// <summary>
-    /// Runs once per rendered frame, so a held press repeats at the frame rate.
+    /// Runs once per rendered frame, so a held press repeats at the frame rate while the button is
+    /// interactable.
     /// </summary>
     private void Update()
     {
-        if (pressed && pressAction != null)
+        if (pressed && interactable && pressAction != null)
         {
             pressAction();
         }

@@ -153,6 +153,12 @@ public class PlayTests
             Host.ButtonUp(speedUp);
             game.Frame();
             Assert.Equal(1f, Time.timeScale);
+            speedUp.interactable = false;
+            Host.ButtonDown(speedUp);
+            game.Frame();
+            Assert.Equal(1f, Time.timeScale);
+            Host.ButtonUp(speedUp);
+            speedUp.interactable = true;
 
             Host.ButtonDown(speedUp);
             game.Frame();
