@@ -23,7 +23,9 @@ public class PlayingBannerTop {
     }
 
     public void Hide() {
-        // Throws when ads were removed, because admob was never created.
-        admob.Hide();
+        // When ads were removed, admob was never created and there is nothing to hide.
+        if (admob != null) {
+            admob.Hide();
+        }
     }
 }

@@ -205,6 +205,7 @@ public class TitleAndShopTests
 
             game.Restart();
             Assert.Empty(BannerView.All);
+            game.Game.PlayingBannerTopControl.Hide();
             Assert.Equal("HeroViking", Item(game, HeroType.HeroViking).Renderer.sharedMaterial.name);
             Assert.False(Item(game, HeroType.HeroViking).ClickBox.Collider.enabled);
         }
