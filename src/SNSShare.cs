@@ -42,7 +42,7 @@ public class SNSShare : MonoBehaviour {
 			return;
 		
 		// Set before the coroutine starts, so presses during the delay are ignored. It is cleared
-		// only when delayedShare reaches its end.
+		// when delayedShare ends, also when the share fails.
 		isProcessing = true;
 
 		// start the coroutine
@@ -70,14 +70,16 @@ public class SNSShare : MonoBehaviour {
 		}
 
 		// Share on Android platform.
-		Share(text, screenShotPath, "");
+		try {
+			Share(text, screenShotPath, "");
+		} finally {
+			isProcessing = false;
 
-		isProcessing = false;
-
-        if (fromPauseUI)
-        {
-            GameInstance.Instance.UIControl.ShowPauseUI();
-        }
+			if (fromPauseUI)
+			{
+				GameInstance.Instance.UIControl.ShowPauseUI();
+			}
+		}
     }
 
 	// Remove an old screenshot and capture a new one.
