@@ -27,6 +27,11 @@ public class HeroSelectionItem : MonoBehaviour
         GameInstance.Instance.HeroControl.OnHeroBuyEvent += OnHeroBuy;
     }
 
+    private void OnDestroy()
+    {
+        GameInstance.Instance.HeroControl.OnHeroBuyEvent -= OnHeroBuy;
+    }
+
     public void Init()
     {
         // Init never restores OriMat for owned heroes; it relies on the material the object
