@@ -32,6 +32,16 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
+        public enum InputButton
+        {
+            Left
+        }
+
+        /// <summary>
+        /// The host's pointer is a finger: always the left button.
+        /// </summary>
+        public InputButton button;
+
         internal PointerEventData()
         {
         }
