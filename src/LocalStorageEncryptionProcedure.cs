@@ -37,11 +37,11 @@ public static class LocalStorageEncryptionProcedure
         DES.Key = ASCIIEncoding.ASCII.GetBytes(key);
         DES.IV = ASCIIEncoding.ASCII.GetBytes(key);
         
-        FileStream fsread = new FileStream(sInputFilename, FileMode.Open, FileAccess.Read);
+        using FileStream fsread = new FileStream(sInputFilename, FileMode.Open, FileAccess.Read);
         ICryptoTransform desdecrypt = DES.CreateDecryptor();        
-        CryptoStream cryptostreamDecr = new CryptoStream(fsread, desdecrypt, CryptoStreamMode.Read);
+        using CryptoStream cryptostreamDecr = new CryptoStream(fsread, desdecrypt, CryptoStreamMode.Read);
 
-        StreamWriter fsDecrypted = new StreamWriter(sOutputFilename, false, System.Text.Encoding.UTF8);
+        using StreamWriter fsDecrypted = new StreamWriter(sOutputFilename, false, System.Text.Encoding.UTF8);
         fsDecrypted.Write(new StreamReader(cryptostreamDecr).ReadToEnd());
 
         fsDecrypted.Flush();
