@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using LinqTools;
+using System.Linq;
 
 /// <summary>
 /// Tracks active ball pickups by grid cell.
