@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using HoloTools;
 
 public class BallsController : MonoBehaviour {
 	public UserInputBallControl InputControl;
