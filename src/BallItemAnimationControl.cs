@@ -20,8 +20,8 @@ public class BallItemAnimationControl
 
 	public void PlayDisappearAnimation(Action callback)
 	{
-		this.PlayAnimation("disappear");
-		this.ballItem.StartCoroutine(this.WaitForFinishAnimation("disappear", callback));
+		this.PlayAnimation(animNameDisappear);
+		this.ballItem.StartCoroutine(this.WaitForFinishAnimation(animNameDisappear, callback));
 	}
 
 	private void PlayAnimation(string animName)

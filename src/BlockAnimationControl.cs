@@ -36,8 +36,8 @@ public class BlockAnimationControl
 	public void PlayAppearAnimation()
 	{
 		this.KillWaitCoroutine();
-		this.PlayAnimation("appear");
-		this.waitCoroutine = this.block.StartCoroutine(this.WaitForFinishAnimation("appear", delegate
+		this.PlayAnimation(animNameAppear);
+		this.waitCoroutine = this.block.StartCoroutine(this.WaitForFinishAnimation(animNameAppear, delegate
 		{
 			this.PlayIdleAnimation();
 		}));
@@ -50,25 +50,25 @@ public class BlockAnimationControl
 	public void PlayDisappearAnimation()
 	{
 		this.KillWaitCoroutine();
-		this.PlayAnimation("disappear");
+		this.PlayAnimation(animNameDisappear);
 	}
 
 	public IEnumerator WaitForDisappearAnimation()
 	{
-		yield return this.block.StartCoroutine(this.WaitForFinishAnimation("disappear", null));
+		yield return this.block.StartCoroutine(this.WaitForFinishAnimation(animNameDisappear, null));
 		yield break;
 	}
 
 	public void PlayIdleAnimation()
 	{
-		this.PlayAnimation("idle");
+		this.PlayAnimation(animNameIdle);
 	}
 
 	public void PlayHitAnimation()
 	{
 		this.KillWaitCoroutine();
-		this.PlayAnimation("damage");
-		this.waitCoroutine = this.block.StartCoroutine(this.WaitForFinishAnimation("damage", delegate
+		this.PlayAnimation(animNameHit);
+		this.waitCoroutine = this.block.StartCoroutine(this.WaitForFinishAnimation(animNameHit, delegate
 		{
 			this.PlayIdleAnimation();
 		}));
@@ -77,8 +77,8 @@ public class BlockAnimationControl
 	public void PlayEatAnimation()
 	{
 		this.KillWaitCoroutine();
-		this.PlayAnimation("eat");
-		this.waitCoroutine = this.block.StartCoroutine(this.WaitForFinishAnimation("eat", delegate
+		this.PlayAnimation(animNameEat);
+		this.waitCoroutine = this.block.StartCoroutine(this.WaitForFinishAnimation(animNameEat, delegate
 		{
 			this.PlayIdleAnimation();
 		}));

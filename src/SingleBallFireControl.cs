@@ -51,7 +51,7 @@ public class SingleBallFireControl
 			ball.Fire(basePos, this.userTouchPos);
 			// The on-screen counter shows the balls not yet fired, reaching 0 after the last one.
 			GameInstance.Instance.BallCountController.SetCount(balls.Count - i - 1);
-			yield return new WaitForSeconds(0.05f);
+			yield return new WaitForSeconds(fireBallIntervalInSec);
 			// A withdraw during the wait ends the coroutine, so neither the control nor the
 			// callback runs for that shot.
 			if (this.withdrawed)
@@ -60,8 +60,8 @@ public class SingleBallFireControl
 			}
 			if (!speedControlShown)
 			{
-				elapsedTime += 0.05f;
-				if (elapsedTime > 2f)
+				elapsedTime += fireBallIntervalInSec;
+				if (elapsedTime > showSpeedControlLimitInSec)
 				{
 					GameInstance.Instance.FiredBallSpeedAndWithdrawControl.Show();
 					speedControlShown = true;
