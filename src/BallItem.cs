@@ -37,19 +37,19 @@ public class BallItem : MonoBehaviour
 		this.MeshObject.SetActive(true);
 		this.Collider.enabled = true;
 		base.transform.parent = GameInstance.Instance.BlockGroup;
-		Vector3 zero = Vector3.zero;
+		Vector3 localPosition = Vector3.zero;
 		// Columns run toward negative x and rows toward positive y, one unit each, matching
 		// Block.SetPosition.
-		zero.x -= (float)columnIndex * 1f;
-		zero.y += (float)this.RowIndex * 1f;
-		zero.z += GameInstance.Instance.ControlConstants.BallItemModelZ;
-		base.transform.localPosition = zero;
+		localPosition.x -= columnIndex * Block.Width;
+		localPosition.y += this.RowIndex * Block.Height;
+		localPosition.z += GameInstance.Instance.ControlConstants.BallItemModelZ;
+		base.transform.localPosition = localPosition;
 	}
 
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
-		Ball component = collider.gameObject.GetComponent<Ball>();
-		if (component != null)
+		Ball ball = collider.gameObject.GetComponent<Ball>();
+		if (ball != null)
 		{
 			this.DestroyBallItem();
 		}

@@ -39,6 +39,5 @@ public class BallItemAnimationControl
 			yield return null;
 		}
 		callback();
-		yield break;
 	}
 }

@@ -129,9 +129,9 @@ public class Block : MonoBehaviour
 			this.animationControl.PlayIdleAnimation();
 		}
 		// Both handlers remove themselves after the next drop ends, so they run once per Init.
-		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone += new Action(this.OnBlockGroupDropDone);
+		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone += this.OnBlockGroupDropDone;
 		this.isActive = true;
-		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone += new Action(this.ShowHPGauge);
+		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone += this.ShowHPGauge;
 		this.effectControl.Init(type);
 	}
 
@@ -143,13 +143,13 @@ public class Block : MonoBehaviour
 			this.MeshObject.SetActive(true);
 			this.animationControl.PlayAppearAnimation();
 		}
-		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= new Action(this.OnBlockGroupDropDone);
+		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= this.OnBlockGroupDropDone;
 	}
 
 	private void ShowHPGauge()
 	{
 		this.hpControl.Show();
-		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= new Action(this.ShowHPGauge);
+		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= this.ShowHPGauge;
 	}
 
 	public void DestroyBlock(bool giveReward, bool checkAllClear = false)
@@ -165,8 +165,8 @@ public class Block : MonoBehaviour
 		this.hpControl.Hide();
 		// Removes the pending gauge show and chest appearance in case the block dies before the drop
 		// ends.
-		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= new Action(this.ShowHPGauge);
-		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= new Action(this.OnBlockGroupDropDone);
+		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= this.ShowHPGauge;
+		GameInstance.Instance.BlockGroupTweenControl.OnAnimationDone -= this.OnBlockGroupDropDone;
 		Vector3 pos = base.transform.position;
 		if (this.Type == BlockType.Treasurechest)
 		{
@@ -251,7 +251,6 @@ public class Block : MonoBehaviour
 			yield return new WaitForSeconds(0.3f);
 		}
 		this.ReleaseBlockResource();
-		yield break;
 	}
 
 	private void ReleaseBlockResource()
@@ -272,14 +271,14 @@ public class Block : MonoBehaviour
 
 	private void SetPosition()
 	{
-		Vector3 zero = Vector3.zero;
-		zero.x -= (float)this.ColumnIndex * 1f;
-		zero.y += (float)this.RowIndex * 1f;
+		Vector3 localPosition = Vector3.zero;
+		localPosition.x -= this.ColumnIndex * Width;
+		localPosition.y += this.RowIndex * Height;
 		if (this.Type == BlockType.Treasurechest)
 		{
-			zero.z += GameInstance.Instance.ControlConstants.TreasureBoxModelZ;
+			localPosition.z += GameInstance.Instance.ControlConstants.TreasureBoxModelZ;
 		}
-		base.transform.localPosition = zero;
+		base.transform.localPosition = localPosition;
 	}
 
 	public void OnHit(ItemType ballType)

@@ -56,7 +56,6 @@ public class BlockAnimationControl
 	public IEnumerator WaitForDisappearAnimation()
 	{
 		yield return this.block.StartCoroutine(this.WaitForFinishAnimation(animNameDisappear, null));
-		yield break;
 	}
 
 	public void PlayIdleAnimation()
@@ -99,7 +98,6 @@ public class BlockAnimationControl
 		{
 			callback();
 		}
-		yield break;
 	}
 
 	private void KillWaitCoroutine()

@@ -1,6 +1,5 @@
 using System;
 using Holoville.HOTween;
-using Holoville.HOTween.Core;
 using UnityEngine;
 
 /// <summary>
@@ -75,9 +74,8 @@ public class BlockDropTweenControl
 	/// </summary>
 	public void SetPositionByRowIndex(int index)
 	{
-		float num = 1f * (float)index;
 		Vector3 localPosition = this.tweenTarget.transform.localPosition;
-		localPosition.y -= num;
+		localPosition.y -= index;
 		this.curPosition = localPosition;
 		this.tweenTarget.transform.localPosition = this.curPosition;
 	}
@@ -89,7 +87,7 @@ public class BlockDropTweenControl
 	public void BeginDrop()
 	{
 		BlockDropTweenState stateBeforeKill = this.dropState;
-		this.KillDropListTween();
+		this.KillDropTween();
 		this.targetPosition = this.curPosition;
 		this.targetPosition.y -= 1f;
 		// The wait phase runs only from rest; a call made mid-animation skips it and falls
@@ -107,32 +105,23 @@ public class BlockDropTweenControl
 	private void StartToWait()
 	{
 		// Tweening to the current position is a pure delay of dropWaitDuration before the fall.
-		TweenParms parms = new TweenParms().Prop("localPosition", this.tweenTarget.transform.localPosition).OnComplete(new TweenDelegate.TweenCallback(delegate()
-		{
-			this.Drop();
-		}));
+		TweenParms parms = new TweenParms().Prop("localPosition", this.tweenTarget.transform.localPosition).OnComplete(this.Drop);
 		this.dropTween = HOTween.To(this.tweenTarget.transform, this.dropWaitDuration, parms);
 		this.dropState = BlockDropTweenState.Wait;
 	}
 
 	private void Drop()
 	{
-		Vector3 value = this.targetPosition;
+		Vector3 dropEndPosition = this.targetPosition;
 		// The fall ends 0.05 deeper in z, then Bounce returns it to the target z.
-		value.z += this.dropDownPositionBeneathGround;
-		this.dropTween = HOTween.To(this.tweenTarget.transform, this.dropDuration, new TweenParms().Prop("localPosition", value).Ease(this.easeType).OnComplete(new TweenDelegate.TweenCallback(delegate()
-		{
-			this.Bounce();
-		})));
+		dropEndPosition.z += this.dropDownPositionBeneathGround;
+		this.dropTween = HOTween.To(this.tweenTarget.transform, this.dropDuration, new TweenParms().Prop("localPosition", dropEndPosition).Ease(this.easeType).OnComplete(this.Bounce));
 		this.dropState = BlockDropTweenState.Drop;
 	}
 
 	private void Bounce()
 	{
-		this.dropTween = HOTween.To(this.tweenTarget.transform, this.dropBounceDuration, new TweenParms().Prop("localPosition", this.targetPosition).OnComplete(new TweenDelegate.TweenCallback(delegate()
-		{
-			this.SetToStable();
-		})));
+		this.dropTween = HOTween.To(this.tweenTarget.transform, this.dropBounceDuration, new TweenParms().Prop("localPosition", this.targetPosition).OnComplete(this.SetToStable));
 		this.dropState = BlockDropTweenState.Bounce;
 	}
 
@@ -149,7 +138,7 @@ public class BlockDropTweenControl
 	/// The killed tween's remaining callbacks never run, so SetToStable here both snaps the
 	/// position and raises the done event.
 	/// </summary>
-	private void KillDropListTween()
+	private void KillDropTween()
 	{
 		if (this.dropTween != null)
 		{

@@ -42,7 +42,6 @@ public class BlockHitEffectControl
 			yield return null;
 			this.SetOriginalColor();
 		}
-		yield break;
 	}
 
 	private void SetWhiteColor()

@@ -142,7 +142,7 @@ public class SingleBallControl : MonoBehaviour, BallControlInterface
 
 	public void FireBallsAfterHeroThrowAnimation()
 	{
-		base.StartCoroutine(this.fireBallControl.FireBallCoroutine(this.balls, this.baseBallPosition, new Action(this.HideBounceBallEffect)));
+		base.StartCoroutine(this.fireBallControl.FireBallCoroutine(this.balls, this.baseBallPosition, this.HideBounceBallEffect));
 	}
 
 	/// <summary>

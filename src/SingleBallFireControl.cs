@@ -73,7 +73,6 @@ public class SingleBallFireControl
 			GameInstance.Instance.FiredBallSpeedAndWithdrawControl.Show();
 		}
 		callback();
-		yield break;
 	}
 
 	public void Withdraw()

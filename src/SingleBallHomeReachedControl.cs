@@ -20,7 +20,7 @@ public class SingleBallHomeReachedControl
 		this.homeReachedBallCount = 0;
 		// The first landing x carries over between sessions through save data.
 		this.FirstReachedBallXpos = GameInstance.Instance.SaveData.Data.LastBallPositionX;
-		GameInstance.Instance.StageManager.SetGameOverDoneCallback(new Action(this.OnGameOverDone));
+		GameInstance.Instance.StageManager.SetGameOverDoneCallback(this.OnGameOverDone);
 	}
 
 	public void OnBallReachedHome(Ball ball, int ballMaxCount, bool byForce)
