@@ -286,7 +286,7 @@ public class Block : MonoBehaviour
 		base.StartCoroutine(this.hitEffectControl.ShowHitEffect());
 		GameInstance.Instance.SoundControl.EffectSoundControl.PlayBlockHitSound();
 		this.hpControl.Hit();
-		if (this.hpControl.Die())
+		if (this.hpControl.IsDead())
 		{
 			this.DestroyBlock(true, true);
 		}

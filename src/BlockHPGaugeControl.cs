@@ -33,9 +33,9 @@ public class BlockHPGaugeControl
 	private void CreateUIHPGaugeCount()
 	{
 		this.uiHPGaugeCount = GameInstance.Instance.ResourceControlManager.UIHPGaugeCountResourceControl.CreateUIHPGaugeCount();
-		RectTransform component = this.uiHPGaugeCount.GetComponent<RectTransform>();
-		component.SetParent(GameInstance.Instance.ResourceControlManager.UIHPGaugeCountResourceControl.InstanceGroup);
-		component.localScale = Vector3.one;
+		RectTransform rectTransform = this.uiHPGaugeCount.GetComponent<RectTransform>();
+		rectTransform.SetParent(GameInstance.Instance.ResourceControlManager.UIHPGaugeCountResourceControl.InstanceGroup);
+		rectTransform.localScale = Vector3.one;
 		this.Hide();
 		this.UpdatePosition();
 	}
@@ -91,7 +91,7 @@ public class BlockHPGaugeControl
 	/// <summary>
 	/// Only exactly 0 counts as death, so a start HP of -1 never reaches it.
 	/// </summary>
-	public bool Die()
+	public bool IsDead()
 	{
 		return this.HP == 0;
 	}

@@ -12,11 +12,11 @@ public class BlockHitEffectControl
 
 	private bool hasRim;
 
-	public BlockHitEffectControl(GameObject obj)
+	public BlockHitEffectControl(GameObject meshObject)
 	{
 		// Uses the instance material, so the tint change applies only to this block.
-		Renderer componentInChildren = obj.GetComponentInChildren<Renderer>();
-		this.material = componentInChildren.material;
+		Renderer renderer = meshObject.GetComponentInChildren<Renderer>();
+		this.material = renderer.material;
 		// Materials without _LightTint get no flash, and oriColor is left unset for them.
 		if (this.material.HasProperty("_LightTint"))
 		{

@@ -21,13 +21,13 @@ public class GameOverControl
     /// Game over happens when any cell in the row just past the play area still holds a block. A
     /// negative index means not enough rows have dropped yet, so it can never be game over.
     /// </summary>
-    public bool IsGameOver(int bottomStageIndex, List<List<StageRowItem>> rowList)
+    public bool IsGameOver(int bottomRowIndex, List<List<StageRowItem>> rowList)
     {
-        if (bottomStageIndex < 0)
+        if (bottomRowIndex < 0)
         {
             return false;
         }
-        var row = rowList[bottomStageIndex];
+        var row = rowList[bottomRowIndex];
         for (int i = 0; i < row.Count; ++i)
         {
             var item = row[i];

@@ -41,7 +41,7 @@ public class GameOverFullscreen {
         admob.Hide();
     }
 
-    private void OnAdClosed(object obj, EventArgs arg) {
+    private void OnAdClosed(object sender, EventArgs args) {
         if (OnAdClosedCallback != null) {
             OnAdClosedCallback(true);
         }
@@ -58,8 +58,6 @@ public class GameOverFullscreen {
             return false;
         }
 
-        bool show = false;
-        show = true;
-        return show;
+        return true;
     }
 }

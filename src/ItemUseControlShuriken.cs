@@ -51,8 +51,8 @@ public class ItemUseControlShuriken
 
             heroClones.Add(clone);
 
-            UITextDigit ShurikenBallCountNumber = clone.gameObject.GetComponent<UITextDigit>();
-            GameInstance.Instance.ShurikenBallCountNumber.AddDigitComponent(ShurikenBallCountNumber);
+            UITextDigit countDigit = clone.gameObject.GetComponent<UITextDigit>();
+            GameInstance.Instance.ShurikenBallCountNumber.AddDigitComponent(countDigit);
         }
 
         for (int i = 0; i < heroClones.Count; i++)

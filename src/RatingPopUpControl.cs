@@ -1,7 +1,7 @@
 public class RatingPopUpControl
 {
     private const string appleId = "APPLE_APP_ID";
-    private const string androidId = "https://play.google.com/store/apps/details?id=ANDROID_APP_ID";
+    private const string androidAppUrl = "https://play.google.com/store/apps/details?id=ANDROID_APP_ID";
     
     private MobileNativeRateUs ratePopUp;
 
@@ -22,7 +22,7 @@ public class RatingPopUpControl
 
     private void SetUpIds()
     {
-        ratePopUp.SetAndroidAppUrl(androidId);
+        ratePopUp.SetAndroidAppUrl(androidAppUrl);
     }
 
     private void OnRatePopUpClose(MNDialogResult result)

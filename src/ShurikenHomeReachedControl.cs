@@ -25,8 +25,8 @@ public class ShurikenHomeReachedControl {
 
     public void WithdrawBalls(int firedCount, int ballCount) {
         // The unfired shots, e.g. 70 total with 40 fired gives 30.
-        int fallenBallCount = ballCount - firedCount;
-        for (int i = 0; i < fallenBallCount; i++) {
+        int unfiredBallCount = ballCount - firedCount;
+        for (int i = 0; i < unfiredBallCount; i++) {
             OnBallReachedHome(null, ballCount);
         }
     }

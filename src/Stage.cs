@@ -148,8 +148,8 @@ public class Stage
     public void OnBlockGroupDropDone()
     {
         // For example, with Count 9 and MaxRowsInStage 7, the row at index 1 is checked.
-        var bottomStageIndex = rowList.Count - 1 - GameInstance.Instance.ControlConstants.MaxRowsInStage;
-        if (gameOverControl.IsGameOver(bottomStageIndex, rowList))
+        var bottomRowIndex = rowList.Count - 1 - GameInstance.Instance.ControlConstants.MaxRowsInStage;
+        if (gameOverControl.IsGameOver(bottomRowIndex, rowList))
         {
             // check resurrection buff
             if (BuffProcedure.CanRevive())

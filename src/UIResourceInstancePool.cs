@@ -44,9 +44,8 @@ public class UIResourceInstancePool<T> where T : Component
         }
         else
         {
-            var original = baseItem;
             // Pool empty, so a new copy of the template is made; the pool has no size cap.
-            item = GameObject.Instantiate(original) as T;
+            item = GameObject.Instantiate(baseItem) as T;
             usingItems.Add(item);
         }
         // Reparent and reset position on every hand-out, so a reused item never keeps a caller's
