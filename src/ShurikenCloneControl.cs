@@ -18,7 +18,7 @@ public class ShurikenCloneControl : MonoBehaviour, BallControlInterface {
     bool isShown;
 
     public void Awake() {
-        for (int i = 0; i < 7; i++) {
+        for (int i = 0; i < ItemUseControlShuriken.ShurikenCloneCount; i++) {
             shurikenClones.Add(new List<Ball>());
         }
 
@@ -62,7 +62,7 @@ public class ShurikenCloneControl : MonoBehaviour, BallControlInterface {
 
     private void AddNewBall() {
         // Adds one ball to each lane; stops at the first full lane.
-        for (int i = 0; i < 7; i++) {
+        for (int i = 0; i < ItemUseControlShuriken.ShurikenCloneCount; i++) {
             List<Ball> balls = shurikenClones[i];
             if (balls.Count >= GameInstance.Instance.ControlConstants.MaxShurikenBallToFillScreen) {
                 return;
@@ -99,7 +99,7 @@ public class ShurikenCloneControl : MonoBehaviour, BallControlInterface {
     ShurikenHomeReachedControl homeReachedBallControl = new ShurikenHomeReachedControl();
     public void OnBallReachedHome(Ball ball) {
         // The stage ends when every shot in all 7 lanes has come home.
-        homeReachedBallControl.OnBallReachedHome(ball, ballCount * 7);
+        homeReachedBallControl.OnBallReachedHome(ball, ballCount * ItemUseControlShuriken.ShurikenCloneCount);
     }
 
     public void Show() {
@@ -113,8 +113,8 @@ public class ShurikenCloneControl : MonoBehaviour, BallControlInterface {
 
                 List<Ball> balls = shurikenClones[i];
                 for (int j = 0; j < balls.Count; j++) {
-                    Ball preBal = balls[j];
-                    preBal.Show();
+                    Ball ball = balls[j];
+                    ball.Show();
                 }
             }
             
@@ -158,6 +158,6 @@ public class ShurikenCloneControl : MonoBehaviour, BallControlInterface {
     public void Withdraw() {
         fireBallControl.Withdraw();
         // Shots not yet fired count as already home, so the total still reaches ballCount * 7.
-        homeReachedBallControl.WithdrawBalls(fireBallControl.BallFiredCount, ballCount * 7);
+        homeReachedBallControl.WithdrawBalls(fireBallControl.BallFiredCount, ballCount * ItemUseControlShuriken.ShurikenCloneCount);
     }
 }

@@ -109,8 +109,8 @@ public class SingleBallControl : MonoBehaviour, BallControlInterface
 	/// </summary>
 	public void AddBalls(int ballCount)
 	{
-		int num = ballCount - this.balls.Count;
-		for (int i = 0; i < num; i++)
+		int addCount = ballCount - this.balls.Count;
+		for (int i = 0; i < addCount; i++)
 		{
 			this.AddNewBall();
 		}
@@ -128,9 +128,9 @@ public class SingleBallControl : MonoBehaviour, BallControlInterface
 		// never collide with each other.
 		for (int i = 0; i < this.balls.Count; i++)
 		{
-			Ball ball2 = this.balls[i];
-			ball2.IgnoreBallCollision(ball);
-			ball.IgnoreBallCollision(ball2);
+			Ball existingBall = this.balls[i];
+			existingBall.IgnoreBallCollision(ball);
+			ball.IgnoreBallCollision(existingBall);
 		}
 		this.balls.Add(ball);
 	}
