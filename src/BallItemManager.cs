@@ -16,7 +16,7 @@ public class BallItemManager
 	/// </summary>
 	public void CheckDestoryBallItems(int rowIndex)
 	{
-		List<BallItem> list = this.ballItems.Where((BallItem x) => x.RowIndex == rowIndex).ToList<BallItem>();
+		List<BallItem> list = this.ballItems.Where(x => x.RowIndex == rowIndex).ToList();
 		for (int i = 0; i < list.Count; i++)
 		{
 			BallItem ballItem = list[i];
@@ -27,7 +27,7 @@ public class BallItemManager
 
 	public void DestroyAllBallItems()
 	{
-		List<BallItem> list = this.ballItems.ToList<BallItem>();
+		List<BallItem> list = this.ballItems.ToList();
 		for (int i = 0; i < list.Count; i++)
 		{
 			BallItem ballItem = list[i];
@@ -63,6 +63,6 @@ public class BallItemManager
 	/// </summary>
 	public bool HasBallItem(int row, int col)
 	{
-		return this.ballItems.FirstOrDefault((BallItem x) => x.RowIndex == row && x.ColumnIndex == col) != null;
+		return this.ballItems.FirstOrDefault(x => x.RowIndex == row && x.ColumnIndex == col) != null;
 	}
 }

@@ -18,9 +18,9 @@ public static class GameStart
     public static void BuildScene()
     {
         roots.Clear();
-        var gameObject = Root("GameInstance");
-        var game = gameObject.AddComponent<GameInstance>();
-        game.HotKey = gameObject.AddComponent<HotKey>();
+        var gameInstanceObject = Root("GameInstance");
+        var game = gameInstanceObject.AddComponent<GameInstance>();
+        game.HotKey = gameInstanceObject.AddComponent<HotKey>();
 
         var managers = Root("Managers");
         game.CoinControl = Child("CoinControl", managers).AddComponent<CoinControl>();

@@ -47,7 +47,7 @@ public class Inventory : MonoBehaviour
 
     public void UseItem()
     {
-        GameInstance.Instance.SaveData.AddItemCount(selectedType, (int)-1);
+        GameInstance.Instance.SaveData.AddItemCount(selectedType, -1);
         ItemList[(int)selectedType].SetCount(GameInstance.Instance.SaveData.ItemCount(selectedType));
     }
 

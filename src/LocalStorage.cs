@@ -5,13 +5,13 @@ using UnityEngine;
 
 public class LocalStorage
 {     
-    private const string TempXlmFileName = "tempxml";
+    private const string TempXmlFileName = "tempxml";
 
-    private string TempXlmFilePath
+    private string TempXmlFilePath
     {
         get
         {
-            return Application.persistentDataPath + "/" + TempXlmFileName;
+            return Application.persistentDataPath + "/" + TempXmlFileName;
         }
     }
 
@@ -21,16 +21,16 @@ public class LocalStorage
 
         if (File.Exists(path) == true)
         {
-            LocalStorageEncryptionProcedure.DecryptFile(path, TempXlmFilePath);
+            LocalStorageEncryptionProcedure.DecryptFile(path, TempXmlFilePath);
 
-            using (FileStream stream = File.OpenRead(TempXlmFilePath))
+            using (FileStream stream = File.OpenRead(TempXmlFilePath))
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(SaveDataType));
                 res = serializer.Deserialize(new StreamReader(stream));
             }
         }        
 
-        File.Delete(TempXlmFilePath);
+        File.Delete(TempXmlFilePath);
         return res;
     }
 
@@ -43,12 +43,12 @@ public class LocalStorage
 
         var xml = stringWriter.ToString();
 
-        using (StreamWriter sw = new StreamWriter(TempXlmFilePath, false, Encoding.UTF8))
+        using (StreamWriter sw = new StreamWriter(TempXmlFilePath, false, Encoding.UTF8))
         {
             sw.Write(xml);       
         }
 
-        LocalStorageEncryptionProcedure.EncryptFile(TempXlmFilePath, path);
-        File.Delete(TempXlmFilePath);
+        LocalStorageEncryptionProcedure.EncryptFile(TempXmlFilePath, path);
+        File.Delete(TempXmlFilePath);
     }
 }

@@ -92,9 +92,9 @@ public class SaveData
 		Save();
 	}
 
-	public void SaveRatedStatus(bool flag)
+	public void SaveRatedStatus(bool rated)
 	{
-		Data.Rated = flag;
+		Data.Rated = rated;
 		Save();
 	}
 

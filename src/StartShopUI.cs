@@ -139,7 +139,6 @@ public class StartShopUI : MonoBehaviour
         GameInstance.Instance.UIControl.ShowPlayingUI();
         GameInstance.Instance.SaveData.ClearContinueCount();
         GameInstance.Instance.StageManager.LoadNewStage(GameInstance.Instance.SaveData.Data.SavedBlocks);
-        return;
     }
 
     private void AddBuffs()
